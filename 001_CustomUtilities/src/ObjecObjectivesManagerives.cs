@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ObjecObjectivesManagerives : MonoBehaviour
+{
+    public string title;
+    public string objectiveText = "Jordan";
+
+    /// <summary>
+    /// Overwrites the title set in the inspector.
+    /// </summary>
+    public void Init()
+    {
+        title = "taylor";
+    }
+}

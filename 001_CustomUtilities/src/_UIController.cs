@@ -1,0 +1,58 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Keeps one menu visible at a time, swapping the previous menu out as a new one is shown.
+/// </summary>
+public class _UIController : MonoBehaviour
+{
+    public GameObject[] UIMenus;
+    _GameManager _gameManager;
+    public _GameManager mGameManager
+    {
+        get { if (this._gameManager.IsNull()) { this._gameManager = _CustomUtilities.PersistentSingleton<_GameManager>.Instance; } return _gameManager; }
+    }
+
+    public Dictionary<eGameUIState, GameObject> d_UIMenus = new Dictionary<eGameUIState, GameObject>();
+    public Stack<GameObject> NavigationStack = new Stack<GameObject>();
+
+    private void Awake()
+    {
+        // Menus are set up only when the game is in the MENU flow state; otherwise the dictionary
+        // stays empty.
+        if (mGameManager.currentGameState == eGameFlowState.MENU)
+        {
+            PopulateUIDictionary();
+            NavigateToUI(eGameUIState.MainMenu);
+        }
+    }
+
+    private void OnDestroy()
+    {
+        d_UIMenus.Clear();
+    }
+
+    private void PopulateUIDictionary()
+    {
+        for (int i = 0; i < UIMenus.Length; i++)
+        {
+            // The array position is cast to the enum, so UIMenus must follow the eGameUIState
+            // order exactly.
+            d_UIMenus.Add((eGameUIState)i, UIMenus[i]);
+        }
+    }
+
+    public void NavigateToUI(eGameUIState gameState)
+    {
+        // The new menu is activated before the old one is popped, so navigating to the menu
+        // already on top leaves it deactivated.
+        d_UIMenus[gameState].SetActive(true);
+        if (NavigationStack.Count != 0)
+        {
+            NavigationStack.Pop().SetActive(false);
+        }
+        NavigationStack.Push((d_UIMenus[gameState]));
+    }    
+}
