@@ -27,12 +27,17 @@ public class PlayerCollisionScript : MonoBehaviour
         // drift.
         if (Mathf.Abs(computeAngle) < .85f && gameObject.transform.GetComponent<UnityStandardAssets.Vehicles.Car.CarController>().CurrentSpeed > 15 && !AS.isPlaying)
         {
+            AS.clip = driftClip;
+            AS.Play();
         }
     }
     private void OnCollisionEnter(Collision collision)
     {
         if (collision.gameObject.tag != "IgnoreCollision")
         {
+            AS.PlayOneShot(crashClip);
+            crashCount++;
+            Health.value = Health.maxValue - crashCount;
         }
     }
 }

@@ -20,9 +20,9 @@ public class _UIController : MonoBehaviour
 
     private void Awake()
     {
-        // Menus are set up only when the game is in the MENU flow state; otherwise the dictionary
+        // Menus are set up only when the game is in the main menu state; otherwise the dictionary
         // stays empty.
-        if (mGameManager.currentGameState == eGameFlowState.MENU)
+        if (mGameManager.currentGameState == eGameUIState.MainMenu)
         {
             PopulateUIDictionary();
             NavigateToUI(eGameUIState.MainMenu);
