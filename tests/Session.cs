@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the example host the way a user does, with typed commands, on a fresh engine and empty
+/// prefs kept in a file of the tests' own; Do returns what those commands printed.
+/// </summary>
+public class Session
+{
+    static Session()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".prefs"));
+    }
+
+    readonly Host host = new Host();
+
+    public Session()
+    {
+        Engine.Reset();
+        PlayerPrefs.Reload();
+        PlayerPrefs.DeleteAll();
+        PlayerData.sceneLoadState = string.Empty;
+        PlayerData.currency = 0;
+    }
+
+    public string Do(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            foreach (string command in commands) host.Execute(command);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    /// <summary>The line `show Object` prints for that object's component of that type.</summary>
+    public string State(string objectName, string component)
+    {
+        return Do("show " + objectName).Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(component + ":") || l.StartsWith(component + " (")) ?? "";
+    }
+
+    public bool Active(string objectName)
+    {
+        return Engine.FindAny(objectName).activeInHierarchy;
+    }
+}
