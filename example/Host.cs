@@ -153,7 +153,8 @@ public class Host
         {
             try
             {
-                object v = m is FieldInfo f ? f.GetValue(c) : m is PropertyInfo p && p.GetIndexParameters().Length == 0 ? p.GetValue(c) : null;
+                object v = m is FieldInfo f ? f.GetValue(c) : m is PropertyInfo p && p.GetIndexParameters().Length == 0 ? p.GetValue(c)
+                    : m is MethodInfo g && g.Name.StartsWith("Get") && g.GetParameters().Length == 0 && g.ReturnType.IsPrimitive ? g.Invoke(c, null) : null;
                 if (v is Transform o) parts.Add(m.Name + "=" + (o ? o.name : "none"));
                 else if (v != null && (v.GetType().IsPrimitive || v.GetType().IsEnum || v is string || v is Vector3))
                     parts.Add(m.Name + "=" + Convert.ToString(v, Inv));
