@@ -28,7 +28,7 @@ public static partial class Scenes
                 GameObject point = Obj("CheckPoint" + (i + 1) + "_" + (j + 1), marker.transform, false, GameConstants.CHECK_POINT_TAG);
                 level.checkPointHandlerList.Add(new GamePlayManager.CheckPointInfoHandler
                 {
-                    checkPointName = point.name, checkPointIndex = j, checkPointCollider = point.AddComponent<Collider>(), checkPointTime = j == 0 ? 60 : 30,
+                    checkPointName = point.name, checkPointIndex = j, checkPointCollider = point.AddComponent<Collider>(), checkPointTime = j == 0 ? 60 + 10 * i : 30,
                 });
             }
             manager.levelInfoList.Add(level);

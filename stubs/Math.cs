@@ -60,9 +60,11 @@ namespace UnityEngine
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
+        /// <summary>The angle is taken in (-180, 180], so a turn of 270 is the quaternion of -90.</summary>
         static Quaternion Axis(Vector3 axis, float degrees)
         {
-            double h = degrees * Math.PI / 360;
+            double d = (degrees % 360 + 360) % 360;
+            double h = (d > 180 ? d - 360 : d) * Math.PI / 360;
             float s = (float)Math.Sin(h);
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
         }

@@ -28,14 +28,27 @@ public class Session
         PlayerData.currency = 0;
     }
 
+    /// <summary>A stored value as an earlier run of the game would have left it.</summary>
+    public Session Pref(string key, int value)
+    {
+        PlayerPrefs.SetInt(key, value);
+        return this;
+    }
+
     public string Do(params string[] commands)
+    {
+        return Raise(() => { foreach (string command in commands) host.Execute(command); });
+    }
+
+    /// <summary>What the action printed: for what only a test may do, such as raising a store's callback.</summary>
+    public string Raise(Action action)
     {
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
         try
         {
-            foreach (string command in commands) host.Execute(command);
+            action();
         }
         finally
         {
