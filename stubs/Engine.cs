@@ -324,7 +324,7 @@ namespace UnityEngine
                 foreach (Component c in go.components.ToList()) { Send(c, "OnDestroy", null); Forget(c); }
                 go.destroyed = true;
                 go.transform.SetParent(null);
-                objects.Remove(go);
+                objects.RemoveAll(x => ReferenceEquals(x, go));
             }
             else if (o is Component c)
             {

@@ -31,6 +31,7 @@ namespace UnityEngine.UI
     public class Toggle : MonoBehaviour
     {
         public bool isOn;
+        public void SetIsOnWithoutNotify(bool value) => isOn = value;
     }
 }
 
