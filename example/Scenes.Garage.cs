@@ -25,6 +25,7 @@ public static partial class Scenes
         _UIController ui = Add<_UIController>("_UIController");
         ui.UIMenus = new[] { Obj("MainMenuUI", ui.transform, false), Obj("CharacterSelectionUI", ui.transform, false) };
         Add<_DataManager>("_DataManager");
+        Add<GarageConstants>("GarageConstants");
 
         _GarageUIManager garage = Add<_GarageUIManager>("_GarageUIManager");
         Transform panel = garage.transform;

@@ -331,7 +331,7 @@ namespace UnityEngine
                 if (c is Behaviour b && b.awoken && b.enabled && c.gameObject.activeInHierarchy) Send(c, "OnDisable", null);
                 Send(c, "OnDestroy", null);
                 Forget(c);
-                c.gameObject.components.Remove(c);
+                c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
             }
         }
 
