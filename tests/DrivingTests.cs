@@ -7,13 +7,7 @@ public class DrivingTests
     const string Touch = "call TouchControls _UniversalVehicleInput.";
     const string Cam = "call MainCamera _CameraSwitchController.";
 
-    static Session OnTrack(params string[] commands)
-    {
-        Session game = new Session();
-        game.Do("load GamePlayDay", "frames 1");
-        game.Do(commands);
-        return game;
-    }
+    static Session OnTrack(params string[] commands) => new Session().Load("GamePlayDay", commands);
 
     [Fact]
     public void J24_TouchInputDropdownTiltAndFreeLook()

@@ -7,13 +7,7 @@ public class GarageTests
 {
     const string G = "call _GarageUIManager _GarageUIManager.";
 
-    static Session InGarage(params string[] commands)
-    {
-        Session game = new Session();
-        game.Do("load Garage", "frames 1");
-        game.Do(commands);
-        return game;
-    }
+    static Session InGarage(params string[] commands) => new Session().Load("Garage", commands);
 
     [Fact]
     public void J17_BrowseShowsOneVehicleLockedTextButtonsBarsAndNextValues()

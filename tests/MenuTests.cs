@@ -6,17 +6,7 @@ public class MenuTests
 {
     const string Menu = "call MenuScript MenuScript.";
 
-    static Session InMenu(params string[] commands)
-    {
-        return InMenu(new Session(), commands);
-    }
-
-    static Session InMenu(Session game, params string[] commands)
-    {
-        game.Do("load MainMenu", "frames 1");
-        game.Do(commands);
-        return game;
-    }
+    static Session InMenu(params string[] commands) => new Session().Load("MainMenu", commands);
 
     [Fact]
     public void J1_PanelsMoveWithButtonsKeysAndEscape()
@@ -73,7 +63,7 @@ public class MenuTests
     [Fact]
     public void J4_BuyingAndUpgradingNeedEnoughCoins()
     {
-        Session game = InMenu(new Session().Pref("Currency", 600), Menu + "ToLevelSelection", Menu + "ToCarSelection", Menu + "Next", Menu + "BuyVehicle");
+        Session game = new Session().Pref("Currency", 600).Load("MainMenu", Menu + "ToLevelSelection", Menu + "ToCarSelection", Menu + "Next", Menu + "BuyVehicle");
         string prefs = game.Do("prefs");
         Assert.Contains("Car2 = 1", prefs);
         Assert.Contains("Currency = 100", prefs);
@@ -95,7 +85,7 @@ public class MenuTests
     [Fact]
     public void J5_UnlockAllCarsAndLevelsAndClearData()
     {
-        Session game = InMenu(new Session().Pref("UCAR", 1).Pref("Currency", 500));
+        Session game = new Session().Pref("UCAR", 1).Pref("Currency", 500).Load("MainMenu");
         string prefs = game.Do("prefs");
         Assert.Contains("Car3 = 1", prefs);
 

@@ -35,6 +35,14 @@ public class Session
         return this;
     }
 
+    /// <summary>Loads the scene, runs its first frame, then the commands.</summary>
+    public Session Load(string scene, params string[] commands)
+    {
+        Do("load " + scene, "frames 1");
+        Do(commands);
+        return this;
+    }
+
     public string Do(params string[] commands)
     {
         return Raise(() => { foreach (string command in commands) host.Execute(command); });

@@ -6,13 +6,7 @@ public class UtilityTests
 {
     const string Utils = "call AGameUtils AGameUtils.";
 
-    static Session InMiniMap(params string[] commands)
-    {
-        Session game = new Session();
-        game.Do("load MiniMap", "frames 1");
-        game.Do(commands);
-        return game;
-    }
+    static Session InMiniMap(params string[] commands) => new Session().Load("MiniMap", commands);
 
     [Fact]
     public void J28_DriftSoundWhenSlidingFastAndCrashLowersHealth()
