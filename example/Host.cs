@@ -77,13 +77,9 @@ public class Host
         if (method.ReturnType != typeof(void)) Console.WriteLine("-> " + Convert.ToString(result, Inv));
     }
 
-    static Component OwnComponent(GameObject go, string typeName)
-    {
-        foreach (Component c in ComponentsOf(go)) if (c.GetType().Name == typeName) return c;
-        throw new ArgumentException("no component '" + typeName + "' on '" + go.name + "'");
-    }
-
-    static IEnumerable<Component> ComponentsOf(GameObject go) => go.GetComponents<Component>();
+    static Component OwnComponent(GameObject go, string typeName) =>
+        go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == typeName)
+        ?? throw new ArgumentException("no component '" + typeName + "' on '" + go.name + "'");
 
     static object Arg(string text, Type type)
     {
@@ -126,16 +122,14 @@ public class Host
         string pad = new string(' ', depth * 2);
         Transform t = go.transform;
         Console.WriteLine($"{pad}{go.name}{(go.activeSelf ? "" : " (inactive)")} pos {t.position} rot {t.eulerAngles}");
-        foreach (Component c in ComponentsOf(go))
+        foreach (Component c in go.GetComponents<Component>())
         {
             string state = Describe(c);
             if (state != null) Console.WriteLine($"{pad}  {c.GetType().Name}{(c is Behaviour b && !b.enabled ? " (disabled)" : "")}: {state}");
         }
         if (!go.activeSelf && depth > 0) return;
-        for (int i = 0; i < t.childCount; i++) ShowTree(t.GetChild(i), depth + 1);
+        for (int i = 0; i < t.childCount; i++) ShowTree(t.GetChild(i).gameObject, depth + 1);
     }
-
-    static void ShowTree(Transform t, int depth) => ShowTree(t.gameObject, depth);
 
     static string Describe(Component c)
     {
