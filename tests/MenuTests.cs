@@ -128,6 +128,9 @@ public class MenuTests
         Assert.True(game.Active("VideoRewardButton"));
         game.Do("call RewardedVideoManager RewardedVideoManager.ShowVideo");
         Assert.Contains("Level 3 = 1", game.Do("prefs"));
+        string log = game.Do(Menu + "UnLockAllLevels", "call GooglePlugin GooglePlugin.ShowRewardedVideo", "call RewardedVideoManager RewardedVideoManager.ShowVideo");
+        Assert.DoesNotContain("error", log);
+        Assert.Contains("GooglePlugin: load rewarded video", log);
 
         game.Pref("TotalUnlockedLevels", 11).Do("load MainMenu", "frames 1");
         Assert.False(game.Active("VideoRewardButton"));

@@ -140,8 +140,7 @@ public class MenuScript : MonoBehaviour {
     private void OnVideoComplete()
     {
         int lastUnlockedLevelIndex = 0;
-        // If every track is already unlocked the result stays 0, and UnLockLevel is then called
-        // with -1.
+        // If every track is already unlocked the result stays 0 and nothing is unlocked.
         for (int i = 0; i < gameLevelsList.Count; i++)
         {
             if (!gameLevelsList[i].unlocked)
@@ -151,7 +150,8 @@ public class MenuScript : MonoBehaviour {
             }
         }
         Debug.Log("UnLocked Level: " + lastUnlockedLevelIndex);
-        UnLockLevel(lastUnlockedLevelIndex - 1);
+        if (lastUnlockedLevelIndex > 0)
+            UnLockLevel(lastUnlockedLevelIndex - 1);
         rewardedVideoButton.SetActive(false);
         // A new video is requested at once so the button can reappear when the next one loads.
         googlePlugIn.LoadRewardedVideo();
@@ -182,7 +182,8 @@ public class MenuScript : MonoBehaviour {
             }
         }
         Debug.Log("UnLocked Level: "+ lastUnlockedLevelIndex);
-        UnLockLevel(lastUnlockedLevelIndex - 1);
+        if (lastUnlockedLevelIndex > 0)
+            UnLockLevel(lastUnlockedLevelIndex - 1);
         rewardedVideoButton.SetActive(false);
     }
     public void UnLockLevel(int levelToIndex)
