@@ -97,11 +97,11 @@ public class GarageTests
     }
 
     [Fact]
-    public void J21_CurrencyStoredAs15000OnEveryLoad()
+    public void J21_SavedCurrencyKeptOnLoad()
     {
         Session game = InGarage(G + "UpdateVehicleProperty 1", G + "SaveSelectedVehicleLocalData", "load Garage", "frames 1");
-        Assert.Contains("vCurrency = 15000", game.Do("prefs"));
-        Assert.Equal("Text: \"15000\"", game.State("VCurrencyText", "Text"));
+        Assert.Contains("vCurrency = 14850", game.Do("prefs"));
+        Assert.Equal("Text: \"14850\"", game.State("VCurrencyText", "Text"));
     }
 
     [Fact]

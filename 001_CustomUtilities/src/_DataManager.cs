@@ -7,9 +7,11 @@ public class _DataManager : MonoBehaviour
     
     private void Awake()
     {
-        // Runs on every Awake, so the saved coin balance is reset to 15000 each time this object
-        // loads.
-        SetPlayerPref(eGlobalPlayerPrefsKeys.vCurrency.ToString(), 15000);
+        // A first launch starts with 15000 coins; a saved balance is kept.
+        if (!PlayerPrefs.HasKey(eGlobalPlayerPrefsKeys.vCurrency.ToString()))
+        {
+            SetPlayerPref(eGlobalPlayerPrefsKeys.vCurrency.ToString(), 15000);
+        }
         GarageConstants.vCurrency = (int)GetPlayerPref(ePlayerPrefDataType.Integer, eGlobalPlayerPrefsKeys.vCurrency.ToString());
     }
 
