@@ -63,7 +63,10 @@ public class RaceTests
         game.Do("wait 1");
         Assert.Equal("Text: \"01:28\"", Text(game, "TimeText"));
 
-        string log = game.Do("trigger PlayerCar1 CheckPoint2_2", "trigger PlayerCar1 CheckPoint2_3", "frames 1");
+        game.Do("trigger PlayerCar1 CheckPoint2_2");
+        float lastCheckPointTime = GamePlayManager.instance.GetCurrentCheckPointTime();
+        game.Do("trigger PlayerCar1 CheckPoint2_3", "frames 1");
+        Assert.Equal(lastCheckPointTime, GamePlayManager.instance.GetCurrentCheckPointTime());
         Assert.Equal("Text: \"Level Complete\"", Text(game, "ResultText"));
         Assert.Equal("Text: \"Level 3\"", Text(game, "UnlockedLevelText"));
         string prefs = game.Do("prefs");

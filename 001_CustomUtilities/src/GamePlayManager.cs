@@ -127,6 +127,8 @@ public class GamePlayManager : MonoBehaviour
             if (!isPanelActive)
             {
                 isPanelActive = true;
+                // The clock stops with the level, so a later time-up can't overwrite the result.
+                CancelInvoke("TimeManager");
 
                 GamePlayUIManager.instance.SetCurrentLevelResultText();
             }
@@ -175,9 +177,9 @@ public class GamePlayManager : MonoBehaviour
 
     bool isMoreCheckPoint()
     {
-        // After the last checkpoint activeCheckPoint stays on the final index, so this remains
-        // true; completion is detected by completeCheckPoint instead.
-        if (activeCheckPoint < levelInfoList[playingLevel].checkPointHandlerList.Count)
+        // activeCheckPoint stays on the final index after the last checkpoint, so the completed
+        // count tells whether any checkpoint is left.
+        if (completeCheckPoint < levelInfoList[playingLevel].checkPointHandlerList.Count)
         {
             return true;
         }
@@ -220,7 +222,8 @@ public class GamePlayManager : MonoBehaviour
             //Activate the Next Check Point
             ActivateCheckPoint(activeCheckPoint + 1);
 
-            // This runs after activation, so it extends the time of the new active checkpoint.
+            // This runs after activation, so it extends the time of the new active checkpoint;
+            // after the last one nothing is extended.
             SetNewCheckPointTime();
             
             SetNewFromDistanceObject();
