@@ -93,10 +93,13 @@ public class MenuTests
         Assert.Contains("Level 11 = 1", game.Do("prefs"));
         Assert.Equal("Image (disabled): fill 1.00", game.State("LevelLock11", "Image"));
 
-        game.Do(Menu + "ClearData");
+        game.Do(Menu + "ClearData", "frames 1");
         prefs = game.Do("prefs");
         Assert.DoesNotContain("Currency", prefs);
         Assert.DoesNotContain("UCAR", prefs);
+        Assert.DoesNotContain("Car3", prefs);
+        Assert.DoesNotContain("Level 11", prefs);
+        Assert.Contains("Level 1 = 1", prefs);
         Assert.Equal(0, PlayerData.currency);
     }
 

@@ -549,11 +549,11 @@ public class MenuScript : MonoBehaviour {
         UpdateUIPanels();
     }
 
-    //button to clear the saved data
+    //button to clear the saved data; the menu is loaded again so the unlocks in memory start over
     public void ClearData()
     {
         PlayerData.ClearData();
-        CheckUnlockState();
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
 
