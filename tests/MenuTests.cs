@@ -52,6 +52,8 @@ public class MenuTests
         Assert.InRange(fill, 0.01f, 0.74f);
         game.Do(Menu + "Next");
         Assert.True(Engine.FindAny("TopSpeedBar").GetComponent<Image>().fillAmount > fill);
+        game.Do("wait 3");
+        Assert.Equal("Image: fill 0.95", game.State("TopSpeedBar", "Image"));
 
         game.Do(Menu + "Prev", Menu + "SelectVehicle");
         Assert.Contains("PlayerVehicleIndex = 1", game.Do("prefs"));

@@ -241,8 +241,8 @@ public class MenuScript : MonoBehaviour {
         if (Input.GetKeyDown(KeyCode.Escape))
             Back();
 
-        // Only the chosen car is visible; the others are reset to the stored rotation so each
-        // starts straight when picked.
+        // Only the chosen car is visible, its stat bars easing toward its values; the others are
+        // reset to the stored rotation so each starts straight when picked.
         for (int i = 0; i < menuCars.Count; i++)
         {
             if (i != playerVehicleIndex)
@@ -253,6 +253,7 @@ public class MenuScript : MonoBehaviour {
             else
             {
                 menuCars[i].car.SetActive(true);
+                LerpStats();
                 if (shouldRotateCar)
                 {
                     // Turns 20 degrees per second whatever the frame rate.
@@ -363,8 +364,8 @@ public class MenuScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// The bars move 3 times the frame time of the way to the target, so one call only partly fills
-    /// them. A value of 75 targets a fill of 0.75.
+    /// Each frame the bars move 3 times the frame time of the way to the target, so they ease
+    /// toward it. A value of 75 targets a fill of 0.75.
     /// </summary>
     void LerpStats()
     {
