@@ -58,6 +58,10 @@ public class DrivingTests
         Assert.Equal(fixedAt + "3", Switch());
         Assert.StartsWith("EdyVehicleCamera: mode=SmoothFollow", Switch());
         Assert.Equal(fixedAt + "1", Switch());
+
+        Engine.FindAny("MainCamera").GetComponent<_CameraSwitchController>().m_CameraSwitchPositions = new Transform[0];
+        Assert.StartsWith("EdyVehicleCamera: mode=SmoothFollow", Switch());
+        Assert.Contains("alpha 0.00", game.Do("wait 1", "show Fading"));
     }
 
     [Fact]

@@ -40,12 +40,9 @@ public class _CameraSwitchController : MonoBehaviour {
 
 	void FadeOutAndSwitch(){
 
-		if (m_ShouldSmoothFollow == false) {
+		//check to avoid switch the first camera position when there is none: the camera stays in smooth follow
+		if (m_ShouldSmoothFollow == false && m_CameraSwitchPositions.Length != 0) {
 			m_VehicleCamera.mode = EdyVehicleCamera.Mode.Fixed;	//Camera will not move anymore in the fixed position
-      		//check to avoid switch the first camera position when there is none
-      		if (m_CameraSwitchPositions.Length == 0 ) {
-         		return;
-      		} 
 			m_VehicleCamera.targetFixedPosition = m_CameraSwitchPositions [m_Index];	//Don't forget to disable useLocalPosition in the Unspace tab in the children objects
 			m_Index ++;
 
