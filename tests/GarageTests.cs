@@ -126,6 +126,8 @@ public class GarageTests
         game.Do("call _UIController _UIController.NavigateToUI CharacterSelection");
         Assert.True(game.Active("CharacterSelectionUI"));
         Assert.False(game.Active("MainMenuUI"));
+        game.Do("call _UIController _UIController.NavigateToUI CharacterSelection");
+        Assert.True(game.Active("CharacterSelectionUI"));
         _EventManager.ChangeGameStateEvent();
         Assert.Equal("_GameManager: currentGameState=CharacterSelection", game.State("_GameManager", "_GameManager"));
     }

@@ -46,13 +46,13 @@ public class _UIController : MonoBehaviour
 
     public void NavigateToUI(eGameUIState gameState)
     {
-        // The new menu is activated before the old one is popped, so navigating to the menu
-        // already on top leaves it deactivated.
-        d_UIMenus[gameState].SetActive(true);
+        // The old menu is popped before the new one is activated, so navigating to the menu
+        // already on top leaves it shown.
         if (NavigationStack.Count != 0)
         {
             NavigationStack.Pop().SetActive(false);
         }
+        d_UIMenus[gameState].SetActive(true);
         NavigationStack.Push((d_UIMenus[gameState]));
     }    
 }
