@@ -60,6 +60,9 @@ public class GarageTests
         Assert.Contains("vehicle2_acceleration = 100", game.Do("prefs"));
         Assert.False(game.Active("AccelerationNextText"));
         Assert.Equal("Text: \"-50\"", game.State("VCurrencyText", "Text"));
+        game.Do(G + "NavigateVehicleBack");
+        Assert.True(game.Active("AccelerationNextText"));
+        game.Do(G + "NavigateVehicleForward");
         string[] look = { "show _GarageUIManager", "show GarageVehicle3", "prefs" };
         string before = game.Do(look);
         game.Do(G + "UpdateVehicleProperty 0", G + "UpdateVehicleProperty 5");

@@ -88,31 +88,26 @@ public class _GarageUIManager : MonoBehaviour
         // m_Tiers; with max 100 and 4 tiers, 50 shows 75. If m_Tiers is 0 the step is infinite.
         m_AccelerationNextValText.text = (m_AccelerationStatusBar.value + m_AccelerationStatusBar.maxValue / m_Tiers).ToString();
         // This is an exact float compare, so a value that passes max or misses it by rounding
-        // keeps the text visible. The text is never reactivated when switching to a vehicle below
-        // max.
-        if (m_AccelerationStatusBar.value == m_AccelerationStatusBar.maxValue)
-            m_AccelerationNextValText.gameObject.SetActive(false);        
+        // keeps the text visible. The text shows again for a vehicle below max.
+        m_AccelerationNextValText.gameObject.SetActive(m_AccelerationStatusBar.value != m_AccelerationStatusBar.maxValue);
 
         m_MaxSpeedStatusBar.minValue        = m_VehicleUpgrades.GetFloatValueFromController("minMaxSpeed");
         m_MaxSpeedStatusBar.maxValue        = m_VehicleUpgrades.GetFloatValueFromController("maxMaxSpeed");
         m_MaxSpeedStatusBar.value           = m_VehicleUpgrades.m_MaxSpeed;
         m_MaxSpeedNextValText.text = (m_MaxSpeedStatusBar.value + m_MaxSpeedStatusBar.maxValue / m_Tiers).ToString();
-        if (m_MaxSpeedStatusBar.value == m_MaxSpeedStatusBar.maxValue)
-            m_MaxSpeedNextValText.gameObject.SetActive(false);
+        m_MaxSpeedNextValText.gameObject.SetActive(m_MaxSpeedStatusBar.value != m_MaxSpeedStatusBar.maxValue);
 
         m_HandlingStatusBar.minValue        = m_VehicleUpgrades.GetFloatValueFromController("minHandling");
         m_HandlingStatusBar.maxValue        = m_VehicleUpgrades.GetFloatValueFromController("maxHandling");
         m_HandlingStatusBar.value           = m_VehicleUpgrades.m_Handling;
         m_HandlingNextValText.text = (m_HandlingStatusBar.value + m_HandlingStatusBar.maxValue / m_Tiers).ToString();
-        if (m_HandlingStatusBar.value == m_HandlingStatusBar.maxValue)
-            m_HandlingNextValText.gameObject.SetActive(false);
+        m_HandlingNextValText.gameObject.SetActive(m_HandlingStatusBar.value != m_HandlingStatusBar.maxValue);
 
         m_BrakingStatusBar.minValue         = m_VehicleUpgrades.GetFloatValueFromController("minBraking");
         m_BrakingStatusBar.maxValue         = m_VehicleUpgrades.GetFloatValueFromController("maxBraking");
         m_BrakingStatusBar.value            = m_VehicleUpgrades.m_Braking;
         m_BrakingNextValText.text = (m_BrakingStatusBar.value + m_BrakingStatusBar.maxValue / m_Tiers).ToString();
-        if (m_BrakingStatusBar.value == m_BrakingStatusBar.maxValue)
-            m_BrakingNextValText.gameObject.SetActive(false);        
+        m_BrakingNextValText.gameObject.SetActive(m_BrakingStatusBar.value != m_BrakingStatusBar.maxValue);
 
         m_VCurrencyText.text = GarageConstants.vCurrency.ToString();
     }
