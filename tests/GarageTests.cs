@@ -37,6 +37,8 @@ public class GarageTests
         Assert.False(game.Active("GarageVehicle3"));
         game.Do("load Garage", "frames 1");
         Assert.Equal("Slider: 50 in 0..100", game.State("HandlingBar", "Slider"));
+        Engine.FindAny("GarageVehicle1").GetComponent<_VehicleGarageUpgrades>().GetVehicleData();
+        Assert.Contains("GetHandling=50", game.State("GarageVehicle1", "VehicleController"));
     }
 
     [Fact]

@@ -71,11 +71,15 @@ public class _VehicleGarageUpgrades : MonoBehaviour
     }
 
     /// <summary>
-    /// With the default index of -1 the stats are read from "vehicle-1" keys, while the unlock flag
+    /// With the default index of -1 the stats are read from this carIndex's keys; the unlock flag
     /// always uses carIndex.
     /// </summary>
     public void GetVehicleData(int index = -1)
     {
+        if (index == -1)
+        {
+            index = carIndex;
+        }
         UpdateVehicle(eVehiclePropertySetterType.SetAcceleration.ToString(),
             (float)m_DataManager.GetPlayerPref(ePlayerPrefDataType.Float, string.Format("vehicle{0}_acceleration" , index)));
 
