@@ -22,8 +22,11 @@ public class TrafficeStoper : MonoBehaviour
 
     public void OnTriggerExit(Collider collisionObject)
     {
-        // Resumes whenever any collider leaves, whatever its tag.
-        GetComponent<splineMove>().Resume();
+        // Resumes when a car leaves; other colliders leaving change nothing.
+        if (collisionObject.gameObject.tag.Equals("PlayerCar") || collisionObject.gameObject.tag.Equals("TraficCar"))
+        {
+            GetComponent<splineMove>().Resume();
+        }
     }
 
     /// <summary>

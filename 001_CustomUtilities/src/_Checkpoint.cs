@@ -17,14 +17,20 @@ public class _Checkpoint : MonoBehaviour
     {
         m_playerPosition = transform.GetChild(0);
         m_colliders = transform.GetChild(1).gameObject;
-        m_objectiveText = "Hello world! this is a generic checkpoint system";
+        if (string.IsNullOrEmpty(m_objectiveText))
+        {
+            m_objectiveText = "Hello world! this is a generic checkpoint system";
+        }
     }
 
     private void Awake()
     {
         m_playerPosition = transform.GetChild(0);
         m_colliders = transform.GetChild(1).gameObject;
-        m_objectiveText = "Hello world! this is a generic checkpoint system";
+        if (string.IsNullOrEmpty(m_objectiveText))
+        {
+            m_objectiveText = "Hello world! this is a generic checkpoint system";
+        }
     }
 
     private void Update()

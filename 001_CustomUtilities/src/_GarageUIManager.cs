@@ -274,11 +274,13 @@ public class _GarageUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Stores the unlock but does not refresh the locked text or the upgrade buttons.
+    /// Stores the unlock and hides the locked text and shows the upgrade buttons.
     /// </summary>
     public void UnlockSelectedVehicle()
     {
         m_VehicleUpgrades.UnlockVehicle();
+        m_LockedText.gameObject.SetActive(false);
+        UpdateUIControls();
     }
 
     public void UnlockAllVehicles()
@@ -288,6 +290,8 @@ public class _GarageUIManager : MonoBehaviour
             _VehicleGarageUpgrades vehicleGarageUpgrades = m_vehicles[i].GetComponent<_VehicleGarageUpgrades>();
             vehicleGarageUpgrades.UnlockVehicle();
         }
+        m_LockedText.gameObject.SetActive(false);
+        UpdateUIControls();
     }
 
     /// <summary>

@@ -100,6 +100,7 @@ public class _UniversalVehicleInput : MonoBehaviour
                     _EventManager.OnInputControlDropdownValueChangedEvent((eInputControlType)inputId);
 
                     bAccel = false;
+                    CrossPlatformInputManager.SetAxisZero(steerAxis);
                 }
                 break;
             case eInputControlType.SteeringWheel:
@@ -107,6 +108,7 @@ public class _UniversalVehicleInput : MonoBehaviour
                     _EventManager.OnInputControlDropdownValueChangedEvent((eInputControlType)inputId);
 
                     bAccel = false;
+                    CrossPlatformInputManager.SetAxisZero(steerAxis);
                 }
                 break;
             case eInputControlType.Accelerometer:

@@ -10,7 +10,7 @@ public class bl_WorldSpace : MonoBehaviour
         RectTransform rt = GetComponent<RectTransform>();
 
         Vector3 siz = rt.sizeDelta;
-        Vector3 pos = rt.localPosition;
+        Vector3 pos = rt.position;
         Gizmos.color = GizmoColor;
 
         // The rect's width and height become the gizmo's X and Z extents, drawn two units tall.
