@@ -50,7 +50,7 @@ public static partial class Scenes
         sounds.Health.value = 10;
         Obj("Barrier", null, true, "IgnoreCollision");
 
-        Add<ObjecObjectivesManagerives>("Objectives").title = "Objectives";
+        Add<ObjectivesManager>("Objectives").title = "Objectives";
         Add<AGameUtils>("AGameUtils");
         Add<LeaderBoardSignIn>("LeaderBoardSignIn").googlePlugin = Add<GooglePlugin>("LeaderBoardGooglePlugin");
         Add<GooglePlayCenterWrapper>("GooglePlayCenterWrapper");

@@ -96,7 +96,7 @@ public class UtilityTests
             InspectorButtonAttribute.kDefaultButtonWidth = width;
         }
         Assert.Equal("Stats", new SeparatorAttribute("Stats").title);
-        Session game = InMiniMap("call Objectives ObjecObjectivesManagerives.Init");
-        Assert.Equal("ObjecObjectivesManagerives: title=taylor objectiveText=Jordan", game.State("Objectives", "ObjecObjectivesManagerives"));
+        Session game = InMiniMap("call Objectives ObjectivesManager.Init");
+        Assert.Equal("ObjectivesManager: title=taylor objectiveText=Jordan", game.State("Objectives", "ObjectivesManager"));
     }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ObjecObjectivesManagerives : MonoBehaviour
+public class ObjectivesManager : MonoBehaviour
 {
     public string title;
     public string objectiveText = "Jordan";
