@@ -88,11 +88,11 @@ public class CollisionDetactor : MonoBehaviour
             // The flag is cleared before the coroutine starts, so the five-second reset timer
             // begins from this hit.
             isCollisionTime = false;
-            StartCoroutine(RestCollsionValueCoroutine());
+            StartCoroutine(ResetCollisionValueCoroutine());
         }
     }
 
-    IEnumerator RestCollsionValueCoroutine()
+    IEnumerator ResetCollisionValueCoroutine()
     {
         yield return new WaitForSeconds(5.0f);
         isCollisionTime = true;

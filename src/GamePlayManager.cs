@@ -437,9 +437,9 @@ public class GamePlayManager : MonoBehaviour
 
     public void CalculateRaceCompleteReward()
     {
-        string newCarUnlockName = UnlockNextLevel();
+        string unlockedLevelName = UnlockNextLevel();
 
-        GamePlayUIManager.instance.SetLevelReward(newCarUnlockName, timeLeft);
+        GamePlayUIManager.instance.SetLevelReward(unlockedLevelName, timeLeft);
     }
 
     public string UnlockNextLevel()
@@ -448,22 +448,22 @@ public class GamePlayManager : MonoBehaviour
         // finishing level index 0 unlocks "Level 2".
         int currentLevel = PlayerPrefs.GetInt("PayingLevel") + 1;
 
-        string newCarUnlockName = "N/A";
+        string unlockedLevelName = "N/A";
 
         if (currentLevel <= 10)
         {
-            newCarUnlockName = "Level " + (currentLevel + 1);
+            unlockedLevelName = "Level " + (currentLevel + 1);
 
             //If level was not unlocked already.
-            if (PlayerPrefs.GetInt(newCarUnlockName) == 0)
+            if (PlayerPrefs.GetInt(unlockedLevelName) == 0)
             {
-                newCarUnlockName = "Level " + (currentLevel + 1);
+                unlockedLevelName = "Level " + (currentLevel + 1);
 
-                PlayerData.Unlock(newCarUnlockName);
+                PlayerData.Unlock(unlockedLevelName);
             }
             else
             {
-                newCarUnlockName = "N/A";
+                unlockedLevelName = "N/A";
             }
 
             int totalUnlockedLevel = PlayerPrefs.GetInt("TotalUnlockedLevels");
@@ -475,6 +475,6 @@ public class GamePlayManager : MonoBehaviour
             }
         }
 
-        return newCarUnlockName;
+        return unlockedLevelName;
     }
 }

@@ -186,15 +186,14 @@ public class MenuScript : MonoBehaviour {
             UnLockLevel(lastUnlockedLevelIndex - 1);
         rewardedVideoButton.SetActive(false);
     }
-    public void UnLockLevel(int levelToIndex)
+    public void UnLockLevel(int indexToUnlock)
     {
         // String concatenation appends the digit 1 rather than adding it: index 2 logs as "21".
-        Debug.Log("Level To Unlock" + levelToIndex + 1);
-        var indexToUnlock = gameLevelsList[levelToIndex];
-        indexToUnlock.unlocked = true;
+        Debug.Log("Level To Unlock" + indexToUnlock + 1);
+        gameLevelsList[indexToUnlock].unlocked = true;
         // Persisted under the track's name so CheckUnlockState keeps it unlocked on later runs.
-        PlayerPrefs.SetInt(gameLevelsList[levelToIndex].levelName, 1);
-        gameLevelsList[levelToIndex].levelLockedImage.gameObject.SetActive(false);
+        PlayerPrefs.SetInt(gameLevelsList[indexToUnlock].levelName, 1);
+        gameLevelsList[indexToUnlock].levelLockedImage.gameObject.SetActive(false);
     }
     void InitializeVehicles()
     {

@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class bl_CreateItemExample : MonoBehaviour
 {
-    bl_MMExampleManager exampler;
+    bl_MMExampleManager exampleManager;
     private bl_MiniMap MiniMap;
 
     // Use this for initialization
     void Start () {
-        exampler = this.GetComponent<bl_MMExampleManager>();
+        exampleManager = this.GetComponent<bl_MMExampleManager>();
         // Fetched once, so a minimap made active later is not picked up. Update does nothing while
         // this is null.
-        MiniMap = exampler.GetActiveMiniMap;
+        MiniMap = exampleManager.GetActiveMiniMap;
     }
 	
 	// Update is called once per frame
@@ -39,8 +39,8 @@ public class bl_CreateItemExample : MonoBehaviour
         {
             Debug.DrawLine(RayMouse.origin, hit.point, Color.red);
 
-            bl_MMItemInfo Nf = new bl_MMItemInfo(hit.point);
-            MiniMap.CreateNewItem(Nf);
+            bl_MMItemInfo itemInfo = new bl_MMItemInfo(hit.point);
+            MiniMap.CreateNewItem(itemInfo);
         }
     }
 }
