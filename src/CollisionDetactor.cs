@@ -8,7 +8,7 @@ public class CollisionDetactor : MonoBehaviour
     void OnTriggerEnter(Collider triggerCheckPoint)
     {
         //Triggered Check Point.
-        GamePlayManager.instance.IsCheckPointTriggered(triggerCheckPoint.tag.ToString());
+        GamePlayManager.instance.IsCheckPointTriggered(triggerCheckPoint.tag);
     }
 
     void OnCollisionEnter(Collision collisionObject)

@@ -18,10 +18,9 @@ public class PlayerCollisionScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 tempDirection = transform.TransformDirection(Vector3.forward);
         // Dot of two unit vectors is the cosine of the angle between travel and facing; 0.85 is
         // about 32 degrees, so below that the car is sliding sideways.
-        float computeAngle = Vector3.Dot(GetComponent<Rigidbody>().velocity.normalized, tempDirection.normalized);
+        float computeAngle = Vector3.Dot(GetComponent<Rigidbody>().velocity.normalized, transform.TransformDirection(Vector3.forward).normalized);
         
         // Abs treats reversing the same as driving forward, so only sideways travel counts as a
         // drift.

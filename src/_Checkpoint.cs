@@ -38,7 +38,7 @@ public class _Checkpoint : MonoBehaviour
         // Space also completes this checkpoint, whether or not the player reached it.
         if(Input.GetKeyUp(KeyCode.Space))
         {
-            _EventManager.OnCheckpointCompleted((m_index));
+            _EventManager.OnCheckpointCompleted(m_index);
         }
     }
 
@@ -47,6 +47,6 @@ public class _Checkpoint : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter()
     {
-        _EventManager.OnCheckpointCompleted((m_index));
+        _EventManager.OnCheckpointCompleted(m_index);
     }
 }

@@ -184,8 +184,7 @@ public class _GarageUIManager : MonoBehaviour
                     m_VehicleUpgrades.UpdateVehicle(eVehiclePropertySetterType.SetAcceleration.ToString(), m_VehicleUpgrades.GetAcceleration() + (m_AccelerationStatusBar.maxValue / m_Tiers));
                     m_AccelerationStatusBar.value   = m_VehicleUpgrades.m_Acceleration;
 
-                    float _nextAccelN = m_AccelerationStatusBar.value + (m_AccelerationStatusBar.maxValue / m_Tiers);
-                    m_AccelerationNextValText.text = _nextAccelN.ToString();
+                    m_AccelerationNextValText.text = (m_AccelerationStatusBar.value + m_AccelerationStatusBar.maxValue / m_Tiers).ToString();
 
                     // Saved under the shown vehicle's slot right away, independent of the currency
                     // check below.

@@ -12,7 +12,7 @@ public class _UIController : MonoBehaviour
     _GameManager _gameManager;
     public _GameManager mGameManager
     {
-        get { if (this._gameManager.IsNull()) { this._gameManager = _CustomUtilities.PersistentSingleton<_GameManager>.Instance; } return _gameManager; }
+        get { if (this._gameManager.IsNull()) { this._gameManager = _GameManager.Instance; } return _gameManager; }
     }
 
     public Dictionary<eGameUIState, GameObject> d_UIMenus = new Dictionary<eGameUIState, GameObject>();
@@ -53,6 +53,6 @@ public class _UIController : MonoBehaviour
             NavigationStack.Pop().SetActive(false);
         }
         d_UIMenus[gameState].SetActive(true);
-        NavigationStack.Push((d_UIMenus[gameState]));
+        NavigationStack.Push(d_UIMenus[gameState]);
     }    
 }

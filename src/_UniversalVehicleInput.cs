@@ -93,11 +93,11 @@ public class _UniversalVehicleInput : MonoBehaviour
         // event and leaves bAccel unchanged.
         inputType = (eInputControlType)inputId;
 
-        switch((eInputControlType)inputId)
+        switch(inputType)
         {
             case eInputControlType.Buttons:
                 {
-                    _EventManager.OnInputControlDropdownValueChangedEvent((eInputControlType)inputId);
+                    _EventManager.OnInputControlDropdownValueChangedEvent(inputType);
 
                     bAccel = false;
                     CrossPlatformInputManager.SetAxisZero(steerAxis);
@@ -105,7 +105,7 @@ public class _UniversalVehicleInput : MonoBehaviour
                 break;
             case eInputControlType.SteeringWheel:
                 {
-                    _EventManager.OnInputControlDropdownValueChangedEvent((eInputControlType)inputId);
+                    _EventManager.OnInputControlDropdownValueChangedEvent(inputType);
 
                     bAccel = false;
                     CrossPlatformInputManager.SetAxisZero(steerAxis);
@@ -113,7 +113,7 @@ public class _UniversalVehicleInput : MonoBehaviour
                 break;
             case eInputControlType.Accelerometer:
                 {
-                    _EventManager.OnInputControlDropdownValueChangedEvent((eInputControlType)inputId);
+                    _EventManager.OnInputControlDropdownValueChangedEvent(inputType);
 
                     bAccel = true;
                 }
