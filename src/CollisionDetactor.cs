@@ -13,7 +13,7 @@ public class CollisionDetactor : MonoBehaviour
 
     void OnCollisionEnter(Collision collisionObject)
     {
-        if(collisionObject.gameObject.CompareTag("CityLampost"))
+        if(collisionObject.gameObject.CompareTag(GameConstants.CITY_LAMPOSTS_TAG))
         {
             Debug.Log("Collison With :CityLampost");
 
@@ -22,7 +22,7 @@ public class CollisionDetactor : MonoBehaviour
             AddForceToRigidbody(rigidbody);
             RemoveLightFromObject(collisionObject);
         }
-        else if(collisionObject.gameObject.CompareTag("Firehydrant"))
+        else if(collisionObject.gameObject.CompareTag(GameConstants.CITY_FIREHYDRENT_TAG))
         {
             Debug.Log("Collison With :Firehydrant");
 

@@ -75,7 +75,7 @@ public class GamePlayManager : MonoBehaviour
         isGameCompleted = false;
 
         //Gets the PlayingLevel Form PlayerPrefs
-        playingLevel = PlayerPrefs.GetInt("PayingLevel");
+        playingLevel = PlayerPrefs.GetInt(GameConstants.PLAYING_LEVEL);
 
         activeCheckPoint = 0;
         completeCheckPoint = 0;
@@ -99,15 +99,15 @@ public class GamePlayManager : MonoBehaviour
         // Levels 0 to 3 log as day, 4 to 7 as evening, and 8 and above as night.
         if (playingLevel <= 3)
         {
-            GoogleAnalyticsV4.getInstance().LogScreen("GamePlayDay");
+            GoogleAnalyticsV4.getInstance().LogScreen(GameConstants.GAME_PLAY_DAY_SCENE);
         }
         else if (playingLevel > 3 && playingLevel < 8)
         {
-            GoogleAnalyticsV4.getInstance().LogScreen("GamePlayEvening");
+            GoogleAnalyticsV4.getInstance().LogScreen(GameConstants.GAME_PLAY_EVENING_SCENE);
         }
         else
         {
-            GoogleAnalyticsV4.getInstance().LogScreen("GamePlayNight");
+            GoogleAnalyticsV4.getInstance().LogScreen(GameConstants.GAME_PLAY_NIGHT_SCENE);
         }
     }
     void Update ()
@@ -138,7 +138,7 @@ public class GamePlayManager : MonoBehaviour
     void AssignPlayerCar()
     {
         // The stored index must be valid for playerCarsList; a missing key picks the first car.
-        playerCar = playerCarsList[PlayerPrefs.GetInt("PlayerCar")];
+        playerCar = playerCarsList[PlayerPrefs.GetInt(GameConstants.PLAYER_CAR)];
         playerCar.SetActive(true);
         toDistanceObject = playerCar;
     }
@@ -194,7 +194,7 @@ public class GamePlayManager : MonoBehaviour
         if (completeCheckPoint == levelInfoList[playingLevel].checkPointHandlerList.Count)
         {
             isGameCompleted = true;
-            completedResult = "LevelComplete";
+            completedResult = GameConstants.RESULT_LEVEL_COMPLETE;
             return true;
         }
             return false;
@@ -209,7 +209,7 @@ public class GamePlayManager : MonoBehaviour
     {
         // The completed count goes up before the next checkpoint is activated, so the counter
         // shown afterwards already excludes the one just reached.
-        if (isMoreCheckPoint() && triggerCheckPoint.Equals("CheckPoint"))
+        if (isMoreCheckPoint() && triggerCheckPoint.Equals(GameConstants.CHECK_POINT_TAG))
         {
             GamePlayUIManager.instance.PlayCheckPointSound();
 
@@ -271,7 +271,7 @@ public class GamePlayManager : MonoBehaviour
         else
         {
             isGameCompleted = true;
-            completedResult = "TimeUp";
+            completedResult = GameConstants.RESULT_TIMES_UP;
             //Setting current time text on UI.
             GamePlayUIManager.instance.SetCurrentTimeText("00:00");
         }
@@ -402,7 +402,7 @@ public class GamePlayManager : MonoBehaviour
     public void SetGameResultLevelFailed()
     {
         isGameCompleted = true;
-        completedResult = "LevelFail";
+        completedResult = GameConstants.RESULT_LEVEL_FAIL;
     }
     public void PauseRace()
     {
@@ -446,7 +446,7 @@ public class GamePlayManager : MonoBehaviour
     {
         // currentLevel is the zero-based played level plus one, and the label adds another one, so
         // finishing level index 0 unlocks "Level 2".
-        int currentLevel = PlayerPrefs.GetInt("PayingLevel") + 1;
+        int currentLevel = PlayerPrefs.GetInt(GameConstants.PLAYING_LEVEL) + 1;
 
         string unlockedLevelName = "N/A";
 
@@ -466,12 +466,12 @@ public class GamePlayManager : MonoBehaviour
                 unlockedLevelName = "N/A";
             }
 
-            int totalUnlockedLevel = PlayerPrefs.GetInt("TotalUnlockedLevels");
+            int totalUnlockedLevel = PlayerPrefs.GetInt(GameConstants.TOTAL_UNLOCKED_LEVELS);
 
             // The stored total only ever rises, so replaying an earlier level never lowers it.
             if (currentLevel > totalUnlockedLevel)
             {
-                PlayerPrefs.SetInt("TotalUnlockedLevels", currentLevel);
+                PlayerPrefs.SetInt(GameConstants.TOTAL_UNLOCKED_LEVELS, currentLevel);
             }
         }
 

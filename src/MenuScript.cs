@@ -89,7 +89,7 @@ public class MenuScript : MonoBehaviour {
         PlayerData.LoadCurrency();
         // Coming back after a finished race opens straight on the track list instead of the main
         // panel; the flag is cleared so a later load starts on the main panel.
-        if (PlayerData.sceneLoadState.Equals("LevelFinished"))
+        if (PlayerData.sceneLoadState.Equals(GameConstants.LEVEL_FINISHED_STATE))
         {
             menuState = MenuState.LevelSelection;
             PlayerData.sceneLoadState = string.Empty;
@@ -99,7 +99,7 @@ public class MenuScript : MonoBehaviour {
         UpdateUIPanels();
         CheckUnlockState();
         InitializeVehicles();
-        GoogleAnalyticsV4.getInstance().LogScreen("MainMenu");
+        GoogleAnalyticsV4.getInstance().LogScreen(GameConstants.MAIN_MENU_SCENE);
     }
 
     void OnEnable()
@@ -508,9 +508,9 @@ public class MenuScript : MonoBehaviour {
 
     public void PlayLevel()
     {
-        // Read by the race scene; the key spelt PayingLevel must match the reader's spelling.
-        PlayerPrefs.SetInt("PlayerCar", playerVehicleIndex);
-        PlayerPrefs.SetInt("PayingLevel", levelIndex);
+        // Read by the race scene.
+        PlayerPrefs.SetInt(GameConstants.PLAYER_CAR, playerVehicleIndex);
+        PlayerPrefs.SetInt(GameConstants.PLAYING_LEVEL, levelIndex);
         StartCoroutine(LoadScene());
     }
 
@@ -598,7 +598,7 @@ public class MenuScript : MonoBehaviour {
                 PlayerPrefs.SetInt(menuCars[i].carName, 1);
                 if (menuCars[i].updated)
                 {
-                    PlayerPrefs.SetInt(menuCars[i].carName + "Updated", 1);
+                    PlayerPrefs.SetInt(menuCars[i].carName + GameConstants.UPDATE_KEY, 1);
                 }
             }
             if (PlayerPrefs.GetInt(menuCars[i].carName) == 0)
@@ -610,7 +610,7 @@ public class MenuScript : MonoBehaviour {
             {
                 menuCars[i].unlocked = true;
 
-                if (PlayerPrefs.GetInt(menuCars[i].carName + "Updated") == 0)
+                if (PlayerPrefs.GetInt(menuCars[i].carName + GameConstants.UPDATE_KEY) == 0)
                 {
                     menuCars[i].updated = false;
                 }
@@ -667,7 +667,7 @@ public class MenuScript : MonoBehaviour {
             PlayerData.DeductCurrency(menuCars[playerVehicleIndex].updatePrice);
             // Upgrade state is stored under the car name plus "Updated", the key CheckUnlockState
             // reads.
-            PlayerData.Unlock(menuCars[playerVehicleIndex].carName + "Updated");
+            PlayerData.Unlock(menuCars[playerVehicleIndex].carName + GameConstants.UPDATE_KEY);
             CheckUnlockState();
             UpdateUIElements();
         }

@@ -92,7 +92,7 @@ public class RewardedVideoManager : MonoBehaviour
         Debug.Log("Rewarded video loaded");
         // The button is offered only while TotalUnlockedLevels is 10 or less; an unset key reads
         // 0.
-        if (PlayerPrefs.GetInt("TotalUnlockedLevels") <= 10)
+        if (PlayerPrefs.GetInt(GameConstants.TOTAL_UNLOCKED_LEVELS) <= 10)
         {
             rewardedVideoButton.SetActive(true);
         }

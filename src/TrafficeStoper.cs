@@ -11,9 +11,8 @@ public class TrafficeStoper : MonoBehaviour
 
     public void OnTriggerEnter(Collider collisionObject)
     {
-        // Only other cars pause this one. These literals repeat GameConstants values and must
-        // change with them.
-        if (collisionObject.gameObject.tag.Equals("PlayerCar") || collisionObject.gameObject.tag.Equals("TraficCar"))
+        // Only other cars pause this one.
+        if (collisionObject.gameObject.tag.Equals(GameConstants.PLAYER_CAR_TAG) || collisionObject.gameObject.tag.Equals(GameConstants.TRAFIC_CAR_TAG))
         {
             print("Collided with player");
             GetComponent<splineMove>().Pause(0);
@@ -23,7 +22,7 @@ public class TrafficeStoper : MonoBehaviour
     public void OnTriggerExit(Collider collisionObject)
     {
         // Resumes when a car leaves; other colliders leaving change nothing.
-        if (collisionObject.gameObject.tag.Equals("PlayerCar") || collisionObject.gameObject.tag.Equals("TraficCar"))
+        if (collisionObject.gameObject.tag.Equals(GameConstants.PLAYER_CAR_TAG) || collisionObject.gameObject.tag.Equals(GameConstants.TRAFIC_CAR_TAG))
         {
             GetComponent<splineMove>().Resume();
         }
