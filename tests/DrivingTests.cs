@@ -10,7 +10,7 @@ public class DrivingTests
     static Session OnTrack(params string[] commands) => new Session().Load("GamePlayDay", commands);
 
     [Fact]
-    public void J24_TouchInputDropdownTiltAndFreeLook()
+    public void TouchInputDropdownTiltAndFreeLook()
     {
         Session game = OnTrack(Touch + "SetAxisPositiveState Vertical", Touch + "SetAxisNegativeState Horizontal", Touch + "SetDownState HandBrake");
         string input = game.Do("show TouchControls");
@@ -33,7 +33,7 @@ public class DrivingTests
     }
 
     [Fact]
-    public void J24_UnknownInputIdChangesNoWidgetAndTiltSteersOnlyInTiltMode()
+    public void UnknownInputIdChangesNoWidgetAndTiltSteersOnlyInTiltMode()
     {
         Session game = OnTrack(Touch + "HandleVehicleInputType 1", Touch + "HandleVehicleInputType 7", Touch + "SetAxisNeutralState Horizontal");
         Assert.True(game.Active("SteeringWheel"));
@@ -42,7 +42,7 @@ public class DrivingTests
     }
 
     [Fact]
-    public void J25_SwitchCameraViewFadesThroughFixedPositionsThenSmoothFollow()
+    public void SwitchCameraViewFadesThroughFixedPositionsThenSmoothFollow()
     {
         Session game = OnTrack();
         const string fixedAt = "EdyVehicleCamera: mode=Fixed targetFixedPosition=CameraPosition";
@@ -65,7 +65,7 @@ public class DrivingTests
     }
 
     [Fact]
-    public void J25_AsignCameraPositionsTakesThePresentersChildren()
+    public void AsignCameraPositionsTakesThePresentersChildren()
     {
         Session game = OnTrack();
         _CameraSwitchController cameraSwitch = Engine.FindAny("MainCamera").GetComponent<_CameraSwitchController>();
@@ -75,7 +75,7 @@ public class DrivingTests
     }
 
     [Fact]
-    public void J26_FadesInAfterLoadAndBeginFadeFadesOut()
+    public void FadesInAfterLoadAndBeginFadeFadesOut()
     {
         Session game = OnTrack();
         Assert.Contains("alpha 0.98", game.Do("show Fading"));
@@ -85,7 +85,7 @@ public class DrivingTests
     }
 
     [Fact]
-    public void J27_TrafficPausesForPlayerOrTrafficCarAndResumesWhenItLeaves()
+    public void TrafficPausesForPlayerOrTrafficCarAndResumesWhenItLeaves()
     {
         Session game = OnTrack("trigger TrafficCar1 PlayerCar1");
         Assert.Equal("splineMove: isPaused=True", game.State("TrafficCar1", "splineMove"));
@@ -96,7 +96,7 @@ public class DrivingTests
     }
 
     [Fact]
-    public void J27_OtherTagDoesNotPause()
+    public void OtherTagDoesNotPause()
     {
         Session game = OnTrack("trigger TrafficCar1 Lamppost");
         Assert.Equal("splineMove: isPaused=False", game.State("TrafficCar1", "splineMove"));

@@ -10,7 +10,7 @@ public class GarageTests
     static Session InGarage(params string[] commands) => new Session().Load("Garage", commands);
 
     [Fact]
-    public void J17_BrowseShowsOneVehicleLockedTextButtonsBarsAndNextValues()
+    public void BrowseShowsOneVehicleLockedTextButtonsBarsAndNextValues()
     {
         Session game = InGarage();
         Assert.Contains("vehicle1_acceleration = 50", game.Do("prefs"));
@@ -26,7 +26,7 @@ public class GarageTests
     }
 
     [Fact]
-    public void J17_NothingPastEitherEndAndStoredStatsReadBackOnLoad()
+    public void NothingPastEitherEndAndStoredStatsReadBackOnLoad()
     {
         Session game = InGarage(G + "NavigateVehicleBack");
         Assert.True(game.Active("GarageVehicle1"));
@@ -42,7 +42,7 @@ public class GarageTests
     }
 
     [Fact]
-    public void J18_UpgradeTakesOneStepStoresItAndTakesThePrice()
+    public void UpgradeTakesOneStepStoresItAndTakesThePrice()
     {
         Session game = InGarage(G + "UpdateVehicleProperty 2");
         Assert.Contains("GetMaxSpeed=50", game.State("GarageVehicle1", "VehicleController"));
@@ -53,7 +53,7 @@ public class GarageTests
     }
 
     [Fact]
-    public void J18_KeptWithinMaxPriceTakenWhileAboveZeroOtherIndexDoesNothing()
+    public void KeptWithinMaxPriceTakenWhileAboveZeroOtherIndexDoesNothing()
     {
         Session game = InGarage(G + "NavigateVehicleForward", G + "NavigateVehicleForward");
         GarageConstants.vCurrency = 100;
@@ -72,7 +72,7 @@ public class GarageTests
     }
 
     [Fact]
-    public void J19_UnlockSelectedAndAllUpgradeCurrentAndAllToMaximum()
+    public void UnlockSelectedAndAllUpgradeCurrentAndAllToMaximum()
     {
         Session game = InGarage(G + "NavigateVehicleForward", G + "UnlockSelectedVehicle");
         Assert.Contains("vehicle1_unlocked = 1", game.Do("prefs"));
@@ -93,7 +93,7 @@ public class GarageTests
     }
 
     [Fact]
-    public void J20_DriveCarTakesTheSavedVehicleStats()
+    public void DriveCarTakesTheSavedVehicleStats()
     {
         Session game = InGarage(G + "NavigateVehicleForward", G + "UpdateVehicleProperty 2", G + "SaveSelectedVehicleLocalData");
         Assert.Contains("vCurrency = 14850", game.Do("prefs"));
@@ -102,7 +102,7 @@ public class GarageTests
     }
 
     [Fact]
-    public void J21_SavedCurrencyKeptOnLoad()
+    public void SavedCurrencyKeptOnLoad()
     {
         Session game = InGarage(G + "UpdateVehicleProperty 1", G + "SaveSelectedVehicleLocalData", "load Garage", "frames 1");
         Assert.Contains("vCurrency = 14850", game.Do("prefs"));
@@ -110,7 +110,7 @@ public class GarageTests
     }
 
     [Fact]
-    public void J21_PrefsByTypeAndNullKeyOrValueThrows()
+    public void PrefsByTypeAndNullKeyOrValueThrows()
     {
         InGarage();
         _DataManager data = Engine.FindAny("_DataManager").GetComponent<_DataManager>();
@@ -124,7 +124,7 @@ public class GarageTests
     }
 
     [Fact]
-    public void J22_MainMenuFirstNavigateSwapsMenusStateEventGoesToCharacterSelection()
+    public void MainMenuFirstNavigateSwapsMenusStateEventGoesToCharacterSelection()
     {
         Session game = InGarage();
         Assert.True(game.Active("MainMenuUI"));
@@ -138,7 +138,7 @@ public class GarageTests
     }
 
     [Fact]
-    public void J22_GameLoadedOnAwakeAndClicksManagersKeptAcrossLoad()
+    public void GameLoadedOnAwakeAndClicksManagersKeptAcrossLoad()
     {
         int fired = 0;
         Action count = () => fired++;
@@ -162,7 +162,7 @@ public class GarageTests
     }
 
     [Fact]
-    public void J23_OnlyFirstCheckpointShownEnteringOrSpaceShowsNextLastStays()
+    public void OnlyFirstCheckpointShownEnteringOrSpaceShowsNextLastStays()
     {
         Session game = InGarage();
         Assert.Equal(new[] { true, false, false }, Shown(game));

@@ -9,7 +9,7 @@ public class MenuTests
     static Session InMenu(params string[] commands) => new Session().Load("MainMenu", commands);
 
     [Fact]
-    public void J1_PanelsMoveWithButtonsKeysAndEscape()
+    public void PanelsMoveWithButtonsKeysAndEscape()
     {
         Session game = InMenu(Menu + "ToLevelSelection");
         Assert.True(game.Active("LevelSelectionPanel"));
@@ -28,7 +28,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_LockedTrackOpensLockedPanelAndIndexStaysInList()
+    public void LockedTrackOpensLockedPanelAndIndexStaysInList()
     {
         Session game = InMenu(Menu + "ToLevelSelection", Menu + "SetLevelIndex 2", Menu + "ToCarSelection");
         Assert.True(game.Active("LevelLockedPanel"));
@@ -43,7 +43,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_OneCarShownBarsFillAndBackRevertsUnselectedCar()
+    public void OneCarShownBarsFillAndBackRevertsUnselectedCar()
     {
         Session game = InMenu(Menu + "ToLevelSelection", Menu + "ToCarSelection", Menu + "Next", "frames 1");
         Assert.True(game.Active("MenuCar2"));
@@ -63,7 +63,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_BuyingAndUpgradingNeedEnoughCoins()
+    public void BuyingAndUpgradingNeedEnoughCoins()
     {
         Session game = new Session().Pref("Currency", 600).Load("MainMenu", Menu + "ToLevelSelection", Menu + "ToCarSelection", Menu + "Next", Menu + "BuyVehicle");
         string prefs = game.Do("prefs");
@@ -85,7 +85,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J5_UnlockAllCarsAndLevelsAndClearData()
+    public void UnlockAllCarsAndLevelsAndClearData()
     {
         Session game = new Session().Pref("UCAR", 1).Pref("Currency", 500).Load("MainMenu");
         string prefs = game.Do("prefs");
@@ -106,7 +106,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J6_RaceStartStoresChoiceFillsLoadingBarAndLoadsTrackScene()
+    public void RaceStartStoresChoiceFillsLoadingBarAndLoadsTrackScene()
     {
         Session game = InMenu(Menu + "UnLockAllLevels", Menu + "ToLevelSelection", Menu + "SetLevelIndex 6", Menu + "ToCarSelection", Menu + "ToGamePlayLoadingPanel");
         Assert.True(game.Active("GamePlayLoadingPanel"));
@@ -120,7 +120,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J7_RewardedVideosUnlockTheFirstLockedTrack()
+    public void RewardedVideosUnlockTheFirstLockedTrack()
     {
         Session game = InMenu();
         Assert.True(game.Active("RewardedVideoButton"));
@@ -142,7 +142,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J8_AdsUnlessRemovedAndOnlyTheRemoveAdsPurchaseRemovesThem()
+    public void AdsUnlessRemovedAndOnlyTheRemoveAdsPurchaseRemovesThem()
     {
         Session game = new Session();
         string log = game.Do("load MainMenu", "frames 1", Menu + "ToLevelSelection");

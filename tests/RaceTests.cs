@@ -19,7 +19,7 @@ public class RaceTests
     static string Text(Session game, string name) => game.State(name, "Text");
 
     [Fact]
-    public void J9_MenuButtonAfterFinishedRaceOpensTrackList()
+    public void MenuButtonAfterFinishedRaceOpensTrackList()
     {
         Session game = Race(0);
         Finish(game, 0, 2);
@@ -31,7 +31,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void J10_StoredCarStartsAtLevelStartWithFirstCheckPoint()
+    public void StoredCarStartsAtLevelStartWithFirstCheckPoint()
     {
         Session game = new Session().Pref("PayingLevel", 5).Pref("PlayerCar", 1);
         string log = game.Do("load GamePlayEvening", "frames 1");
@@ -44,7 +44,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void J10_ScreenLoggedByTimeOfDay()
+    public void ScreenLoggedByTimeOfDay()
     {
         Assert.Contains("screen GamePlayDay", new Session().Pref("PayingLevel", 3).Do("load GamePlayDay", "frames 1"));
         Assert.Contains("screen GamePlayEvening", new Session().Pref("PayingLevel", 7).Do("load GamePlayEvening", "frames 1"));
@@ -52,7 +52,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void J11_CheckPointsCarryTimeOverAndLastCompletesLevel()
+    public void CheckPointsCarryTimeOverAndLastCompletesLevel()
     {
         Session game = Race(1);
         game.Do("wait 10");
@@ -76,7 +76,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void J11_UnlockRules()
+    public void UnlockRules()
     {
         Session game = Race(0, new Session().Pref("TotalUnlockedLevels", 5).Pref("Currency", 40));
         Finish(game, 0, 2);
@@ -95,7 +95,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void J12_ClockCountsDownAndTimeUpEndsLevel()
+    public void ClockCountsDownAndTimeUpEndsLevel()
     {
         Session game = Race(7);
         game.Do("wait 4.3");
@@ -111,7 +111,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void J13_DistanceAndDirectionToCheckPoint()
+    public void DistanceAndDirectionToCheckPoint()
     {
         Session game = Race(0);
         game.Do("frames 1");
@@ -126,7 +126,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void J13_MarkerTiltsWithin50UnitsForEachParentYaw()
+    public void MarkerTiltsWithin50UnitsForEachParentYaw()
     {
         for (int level = 0; level < 4; level++)
         {
@@ -143,7 +143,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void J14_LamppostAndFireHydrantCrashes()
+    public void LamppostAndFireHydrantCrashes()
     {
         Session game = Race(0);
         string log = game.Do("collide PlayerCar1 Lamppost");
@@ -165,7 +165,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void J14_HealthDropsOnceEveryFiveSecondsUntilLevelFails()
+    public void HealthDropsOnceEveryFiveSecondsUntilLevelFails()
     {
         Session game = Race(0);
         foreach (string fill in new[] { "0.83", "0.66", "0.49", "0.32", "0.15" })
@@ -182,7 +182,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void J15_PauseStopsTimeAndSoundAndShowsCheckPointsLeft()
+    public void PauseStopsTimeAndSoundAndShowsCheckPointsLeft()
     {
         Session game = Race(1);
         Assert.Contains("timeScale 0  volume 0", game.Do("call GamePlayManager GamePlayManager.PauseRace", "show PausePanel"));
@@ -194,7 +194,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void J16_PausePanelMenuButtonGoesBackToMenu()
+    public void PausePanelMenuButtonGoesBackToMenu()
     {
         Session game = Race(0);
         game.Do("call GamePlayManager GamePlayManager.PauseRace", "call GamePlayUIManager GamePlayUIManager.LoadMainMenu", "frames 1");

@@ -9,7 +9,7 @@ public class UtilityTests
     static Session InMiniMap(params string[] commands) => new Session().Load("MiniMap", commands);
 
     [Fact]
-    public void J28_DriftSoundWhenSlidingFastAndCrashLowersHealth()
+    public void DriftSoundWhenSlidingFastAndCrashLowersHealth()
     {
         Session game = InMiniMap();
         Assert.Single(Regex.Matches(game.Do("velocity PlayerCar 20 0 0", "frames 3"), "Sound: DriftClip"));
@@ -18,7 +18,7 @@ public class UtilityTests
     }
 
     [Fact]
-    public void J28_NoDriftWhenSlowOrStraightNoCrashOnIgnoreCollision()
+    public void NoDriftWhenSlowOrStraightNoCrashOnIgnoreCollision()
     {
         Session game = InMiniMap();
         Assert.DoesNotContain("Sound:", game.Do("velocity PlayerCar 14 0 0", "frames 2", "velocity PlayerCar 0 0 20", "frames 2", "collide PlayerCar Barrier"));
@@ -26,7 +26,7 @@ public class UtilityTests
     }
 
     [Fact]
-    public void J29_FpsBillboardWheelAndDistance()
+    public void FpsBillboardWheelAndDistance()
     {
         Session game = new Session();
         Assert.Contains("Distance to other: 5", game.Do("load MiniMap", "frames 100"));
@@ -37,7 +37,7 @@ public class UtilityTests
     }
 
     [Fact]
-    public void J30_ClickOnGroundAddsItemClickOnNothingNoneAndHitEffect()
+    public void ClickOnGroundAddsItemClickOnNothingNoneAndHitEffect()
     {
         Session game = InMiniMap("click 640 360", "frames 1");
         Assert.Contains("MiniMapItem1 pos (0.00, 0.50, 0.00)", game.Do("show MiniMap"));
@@ -47,7 +47,7 @@ public class UtilityTests
     }
 
     [Fact]
-    public void J30_MiniMapPositionRandomBotAndWorldSpaceGizmo()
+    public void MiniMapPositionRandomBotAndWorldSpaceGizmo()
     {
         Session game = InMiniMap();
         RectTransform rect = (RectTransform)Engine.FindAny("WorldSpace").transform;
@@ -68,7 +68,7 @@ public class UtilityTests
     }
 
     [Fact]
-    public void J31_AnalyticsFeedbackMailLinksAndOneSignIn()
+    public void AnalyticsFeedbackMailLinksAndOneSignIn()
     {
         LeaderBoardSignIn.allReadySigned = false;
         Session game = new Session();
@@ -81,7 +81,7 @@ public class UtilityTests
     }
 
     [Fact]
-    public void J32_InspectorAttributesAndObjectivesTitle()
+    public void InspectorAttributesAndObjectivesTitle()
     {
         float width = InspectorButtonAttribute.kDefaultButtonWidth;
         InspectorButtonAttribute early = new InspectorButtonAttribute("Run");
